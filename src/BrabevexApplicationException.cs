@@ -1,0 +1,22 @@
+using System;
+
+using Brabevex.Context;
+
+namespace Brabevex
+{
+	public class BrabevexApplicationException : BrabevexException
+	{
+		public BrabevexApplicationException (string message) : base(message)
+		{}
+		public BrabevexApplicationException (string message, Exception innerExc) : base (message, innerExc)
+		{ }
+
+		public BrabevexApplicationException (BrabevexThreadContext thread) : this (thread, null)
+		{}
+
+		public BrabevexApplicationException (BrabevexThreadContext thread, Exception innerExc) : base (thread, innerExc)
+		{ }
+
+		override public short Id { get { return 2000; } }
+	}
+}
