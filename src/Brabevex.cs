@@ -439,7 +439,7 @@ namespace Brabevex.Primitive
 						break;
 				}
 			}
-			catch (Exception e)
+			catch (System.Exception e)
 			{
 				BrabevexException brabevexException;
 				if (e is BrabevexException)

@@ -8,13 +8,13 @@ namespace Brabevex
 	{
 		public BrabevexApplicationException (string message) : base(message)
 		{}
-		public BrabevexApplicationException (string message, Exception innerExc) : base (message, innerExc)
+		public BrabevexApplicationException (string message, System.Exception innerExc) : base (message, innerExc)
 		{ }
 
 		public BrabevexApplicationException (BrabevexThreadContext thread) : this (thread, null)
 		{}
 
-		public BrabevexApplicationException (BrabevexThreadContext thread, Exception innerExc) : base (thread, innerExc)
+		public BrabevexApplicationException (BrabevexThreadContext thread, System.Exception innerExc) : base (thread, innerExc)
 		{ }
 
 		override public short Id { get { return 2000; } }

@@ -239,4 +239,70 @@ namespace Brabevex {
 			get { return 1003; }
 		}
 	}
+
+
+	public class BrabevexPermissionException : BrabevexException {
+
+		public BrabevexPermissionException(string message) : base(message) {
+		}
+
+		public override short Id {
+			get { return 1001; }
+		}
+	}
+
+
+	public class BrabevexModelingException : BrabevexException {
+
+		public BrabevexModelingException(string message) : base(message) {
+		}
+
+		public override short Id {
+			get { return 1002; }
+		}
+	}
+
+
+	public class BrabevexStructException : BrabevexException {
+
+		public BrabevexStructException(string message) : base(message) {
+		}
+
+		public override short Id {
+			get { return 1004; }
+		}
+	}
+
+
+	public class BrabevexConstraintException : BrabevexException {
+
+		public BrabevexConstraintException(string message) : base(message) {
+		}
+
+		public override short Id {
+			get { return 1005; }
+		}
+	}
+
+
+	public class BrabevexUserException : BrabevexException {
+
+		public BrabevexUserException(string message) : base(message) {
+		}
+
+		public override short Id {
+			get { return 1008; }
+		}
+	}
+
+
+	/// <summary>
+	/// Thrown by BrabevexMessageManager.HasException with the full message of the first exception
+	/// found in a message list.
+	/// </summary>
+	public class BrabevexAlertException : BrabevexException {
+
+		public BrabevexAlertException(string message) : base(message) {
+		}
+	}
 }

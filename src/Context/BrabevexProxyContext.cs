@@ -195,7 +195,7 @@ namespace Brabevex.Context
             return retValue;
         }
 
-		public static BrabevexHttpStatus GetHttpStatus(Exception ex)
+		public static BrabevexHttpStatus GetHttpStatus(System.Exception ex)
         {
             BrabevexHttpStatus retValue = BrabevexHttpStatus.NORMAL;
 

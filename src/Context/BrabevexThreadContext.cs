@@ -20,7 +20,7 @@ namespace Brabevex.Context
         
         private BrabevexExceptionInfo brabevexExc;
         
-        private BrabevexResourceManager brabevexResourceManager;
+        private BrabevexResource brabevexResourceManager;
         
         private BrabevexExceptionSet brabevexExcSet;
         
@@ -49,7 +49,7 @@ namespace Brabevex.Context
             brabevexInstanceLoader = new BrabevexInstanceLoader(this);
             // The exception objects are chained: the exception info takes the resource manager,
             // and the exception set takes the info. The construction order must follow this chain.
-            brabevexResourceManager = new BrabevexResourceManager(brabevexSession, brabevexTypeLoader);
+            brabevexResourceManager = new BrabevexResource(brabevexSession, brabevexTypeLoader);
             brabevexExc = new BrabevexExceptionInfo(brabevexResourceManager);
             brabevexExcSet = new BrabevexExceptionSet(brabevexExc);
             // The initial capacity is 20. The table is replaced wholesale through the CustomValue
@@ -141,9 +141,9 @@ namespace Brabevex.Context
         }
         
         /// <summary>
-        /// Reference to the BrabevexResourceManager object of this instance.
+        /// Reference to the BrabevexResource object (the resource manager) of this instance.
         /// </summary>
-        public BrabevexResourceManager ResourceManager
+        public BrabevexResource ResourceManager
         {
             get
             {

@@ -44,7 +44,7 @@ namespace Brabevex.Primitive
 				// Convert.ToBoolean accepts true, false and numbers, and throws on other text.
 				brabevexObj = Convert.ToBoolean(keyValue);
 			}
-			catch(Exception exc)
+			catch(System.Exception exc)
 			{			
 //*#+ BrabevexGlobalNamespace:GenerateValidationStatements('CATCH1FULL','ETYPE_BOOL','06','RETURNFALSE','FALSE','18')+#ENDC#
 				Thread.Exception.Raise("BrabevexGn",18,new BrabevexInvalidFormatException(exc.Message,exc));

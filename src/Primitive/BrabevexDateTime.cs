@@ -109,7 +109,7 @@ namespace Brabevex.Primitive
 					return false;
 				}
 			}
-			catch(Exception exc)
+			catch(System.Exception exc)
 			{
 //*#+ BrabevexGlobalNamespace:GenerateValidationStatements('CATCH1FULL','ETYPE_DATETIME','18','RETURNFALSE','FALSE','12')+#ENDC#
 				Thread.Exception.Raise("BrabevexGn",12,new BrabevexInvalidFormatException(exc.Message,exc));

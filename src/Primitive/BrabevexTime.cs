@@ -37,7 +37,7 @@ namespace Brabevex.Primitive
 				brabevexObj = Convert.ToDateTime(DateTime.MinValue.ToShortDateString()+" "+keyValue);
 				
 			}
-			catch(Exception exc)
+			catch(System.Exception exc)
 			{			
 //*#+ BrabevexGlobalNamespace:GenerateValidationStatements('CATCH1FULL','ETYPE_TIME','16','RETURNFALSE','FALSE','19')+#ENDC#
 				Thread.Exception.Raise("BrabevexGn",16,new BrabevexInvalidFormatException(exc.Message,exc));

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
+using System.Drawing.Printing;
 using System.Globalization;
 using System.Reflection;
 

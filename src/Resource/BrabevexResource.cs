@@ -4,11 +4,9 @@ using System.Threading;
 using System.Web;
 using System.Web.Services;
 using Brabevex;
-using Brabevex.Configuration;
 using Brabevex.Reflection;
 using Brabevex.Compression;
 using Brabevex.Context;
-using Brabevex.Data;
 using Brabevex.Resource;
 using Brabevex.EVLADEX.Server;
 
@@ -153,7 +151,7 @@ namespace Brabevex.Resource
                     rows = null;
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 descCompl += e.Message;
             }
@@ -246,7 +244,8 @@ namespace Brabevex.Resource
                                 servType = brabevexTypeLoader.GetProviderType(
                                     "Brabevex.Server.Resource",
                                     "Brabevex.Server.Resource",
-                                    "BrabevexResource");
+                                    "BrabevexResource",
+                                    1);
                                 brabevexSvProvider = Activator.CreateInstance(servType, myArgs) as IBrabevexResourceSv;
                             }
                             catch
@@ -263,7 +262,7 @@ namespace Brabevex.Resource
                     }
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 descCompl += e.Message;
             }

@@ -4,38 +4,38 @@ using Brabevex.Context;
 namespace Brabevex
 {
 	/// <summary>Excepción desconocida.</summary>
-	public class BrabevexUnkownException : BrabevexException
+	public class BrabevexUnknownException : BrabevexException
 	{
 		#region Constructores
 
-		/// <summary>Inicializa una instancia de la clase BrabevexUnkownException.</summary>
+		/// <summary>Inicializa una instancia de la clase BrabevexUnknownException.</summary>
 		/// <param name="message">Mensaje.</param>
-		public BrabevexUnkownException(string message) : 
+		public BrabevexUnknownException(string message) : 
             base(message) 
         {
 		}
 
-		/// <summary>Inicializa una instancia de la clase BrabevexUnkownException con un mensaje y una 
+		/// <summary>Inicializa una instancia de la clase BrabevexUnknownException con un mensaje y una 
 		/// excepción propagada.</summary>
 		/// <param name="message">Mensaje.</param>
         /// <param name="innerExc">Excepción propagada.</param>
-        public BrabevexUnkownException(string message, Exception innerExc) : 
+        public BrabevexUnknownException(string message, System.Exception innerExc) : 
             base(message, innerExc) 
         {
 		}
 
-        /// <summary>Inicializa una instancia de la clase BrabevexUnkownException.</summary>
+        /// <summary>Inicializa una instancia de la clase BrabevexUnknownException.</summary>
         /// <param name="thread">Contexto del Thread de Brabevex.</param>
-        public BrabevexUnkownException(BrabevexThreadContext thread) :
+        public BrabevexUnknownException(BrabevexThreadContext thread) :
 			this(thread, null)
 		{
 		}
         
-        /// <summary>Inicializa una instancia de la clase BrabevexUnkownException con un mensaje y una 
+        /// <summary>Inicializa una instancia de la clase BrabevexUnknownException con un mensaje y una 
 		/// excepción propagada.</summary>
         /// <param name="thread">Contexto del Thread de Brabevex.</param>
         /// <param name="innerExc">Excepción propagada.</param>
-        public BrabevexUnkownException(BrabevexThreadContext thread, Exception innerExc) :
+        public BrabevexUnknownException(BrabevexThreadContext thread, System.Exception innerExc) :
             base(thread, innerExc)
         {
         }
