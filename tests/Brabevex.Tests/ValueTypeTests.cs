@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Brabevex.Context;
 using Brabevex.Primitive;
 using Xunit;
@@ -7,9 +8,15 @@ namespace Brabevex.Tests
 {
     public class ValueTypeTests
     {
+        /// <summary>
+        /// A thread on a new session whose application path is the test's base directory: the
+        /// test host gives that directory without the final separator that the paths need.
+        /// </summary>
         internal static BrabevexThreadContext NewThread()
         {
-            return new BrabevexThreadContext(new BrabevexSessionContext());
+            BrabevexSessionContext session = new BrabevexSessionContext();
+            session.Application.AppUrl = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return new BrabevexThreadContext(session);
         }
 
         /// <summary>Loads a value that must be refused and returns the code raised on the thread.</summary>
