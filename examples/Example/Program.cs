@@ -7,13 +7,18 @@ namespace Brabevex.Example
 {
     /// <summary>
     /// Starts as a caller does, loads a few values into value types, one bad value, and reads one
-    /// message text.
+    /// message text. Its one optional argument is the address of the resource web service, such
+    /// as http://127.0.0.1:8085/; given it, the messages are read through that service.
     /// </summary>
     public class Program
     {
         public static void Main(string[] args)
         {
             BrabevexSessionContext session = new BrabevexSessionContext();
+            if (args.Length > 0)
+            {
+                session.Application.FullEventProcessingPath = args[0];
+            }
             BrabevexThreadContext thread = new BrabevexThreadContext(session);
 
             Show(new BrabevexWord("V,20", thread), "hello");
