@@ -282,13 +282,14 @@ namespace Brabevex.Primitive
 				if (i >= pos)
 				{
 					ok = false;					
+					initial = lastStart;
 				}
 				else
 				{
 					++i;
-					initial = lastStart;
 					vlret = "";
 				    lastStart = sepStart + sepLen;
+					initial = lastStart;
 
 					if (lastStart < len)	// Final da busca. separador pode estar em final de campo, 
 											// neste caso não haveria como achar a proxima instância do atual separador.
@@ -346,7 +347,7 @@ namespace Brabevex.Primitive
 			string tStr;	// Retorna string de acordo com a formatação "Upper/Lower case"
 
 			// Formata primeiro caracter do texto de saida com maiuscula e o resto tudo em minuscula..
-			tStr = Brabevex.Primitive.BrabevexString.Mid(vl, 0, 1) + Brabevex.Primitive.BrabevexString.Mid(vl, 1, 1000).ToLower();
+			tStr = Brabevex.Primitive.BrabevexString.Mid(vl, 0, 1).ToUpper() + Brabevex.Primitive.BrabevexString.Mid(vl, 1, 1000).ToLower();
 
 			okFound = true;
 			startSearch = 1;

@@ -40,10 +40,10 @@ namespace Brabevex.Primitive
                 else
                 {
                     return System.Drawing.Color.FromArgb(
+                        System.Convert.ToInt32(aStr),
                         System.Convert.ToInt32(rStr),
                         System.Convert.ToInt32(gStr),
-                        System.Convert.ToInt32(bStr),
-                        System.Convert.ToInt32(aStr));
+                        System.Convert.ToInt32(bStr));
                 }
             }
         }

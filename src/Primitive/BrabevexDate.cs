@@ -89,7 +89,7 @@ namespace Brabevex.Primitive
         }
 
         /// <summary>
-        /// Age in whole years on refDate, e.g. born 2000-05-10 gives 23 on 2023-05-09 and 24 on
+        /// Age in whole years on refDate, e.g. born 2000-05-10 gives 22 on 2023-05-09 and 23 on
         /// 2023-05-10.
         /// </summary>
         public static int GetAge(DateTime birthDate, DateTime refDate, ref bool isBirthday)
