@@ -46,6 +46,7 @@ namespace Brabevex.Tests
         }
     }
 
+    [Collection("Network")]
     public class RemoteResourceTests : IClassFixture<ResourceServerFixture>
     {
         private readonly ResourceServerFixture brabevexFixture;
