@@ -58,7 +58,7 @@ namespace Brabevex {
 		{
 		}
 
-		public BrabevexException(string resourceName, string key, string msgCompl, System.Exception exception) : this(resourceName, key, new string[] {msgCompl}) 
+		public BrabevexException(string resourceName, string key, string msgCompl, System.Exception exception) : this(resourceName, key, new string[] {msgCompl}, exception) 
 		{
 			
 		}

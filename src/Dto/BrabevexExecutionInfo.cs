@@ -39,10 +39,11 @@ namespace Brabevex.Dto
         }
 
         /// <summary>
-        /// The exception-info overload does nothing, and these messages are not recorded.
+        /// Adds the thread's last coded error as a message, with its exception as the inner one.
         /// </summary>
         public void AddMessage(BrabevexExceptionInfo e)
         {
+            this.brabevexMessages.Add(new BrabevexException(e.FullDescription, e.SException));
         }
 
         public void Clear()

@@ -18,13 +18,14 @@ namespace Brabevex.Localization
 			}
 			else
 			{
-				// The scan runs right to left and keeps overwriting i, so it ends at the first
-				// hyphen, not the last; "zh-Hant-TW" gives "zh".
+				// The scan runs right to left and stops at the last hyphen; "zh-Hant-TW" gives
+				// "zh-Hant".
 				for ( int pos=cultureId.Length; pos > 0; pos-- )
 				{
 					if ( cultureId[pos-1] == '-' )
 					{
 						i = pos;
+						break;
 					}
 				}
 				

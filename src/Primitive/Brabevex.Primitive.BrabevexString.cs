@@ -350,11 +350,11 @@ namespace Brabevex.Primitive
 			tStr = Brabevex.Primitive.BrabevexString.Mid(vl, 0, 1).ToUpper() + Brabevex.Primitive.BrabevexString.Mid(vl, 1, 1000).ToLower();
 
 			okFound = true;
-			startSearch = 1;
+			startSearch = 0;
 			while(okFound)
 			{
-				// The search starts at startSearch+1, so a space at index 1 is skipped. The letter
-				// after each later space is uppercased. For example, "ab cd" gives "Ab Cd".
+				// The search starts at startSearch+1, past the first letter. The letter after each
+				// space is uppercased. For example, "o rei" gives "O Rei".
 				startSearch = Brabevex.Primitive.BrabevexString.InStr(startSearch+1, tStr, " ");
 				if (startSearch > 0)
 				{

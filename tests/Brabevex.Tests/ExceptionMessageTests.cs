@@ -70,6 +70,8 @@ namespace Brabevex.Tests
 
             BrabevexException plain = new BrabevexException("Res", "1", "Plain text", "extra");
             Assert.Equal("Plain text - extra", plain.FullMessage);
+            System.Exception cause = new FormatException("cause");
+            Assert.Same(cause, new BrabevexException("Res", "1", "extra", cause).InnerException);
 
             Assert.Equal("Field A of B", BrabevexMessageManager.PersonalizeMessage("Field {0} of {1}", new[] { "A", "B" }));
             Assert.Equal("Field  of {1}", BrabevexMessageManager.PersonalizeMessage("Field {0} of {1}", (string)null));
@@ -96,10 +98,16 @@ namespace Brabevex.Tests
         [Fact]
         public void ExecutionInfoCollectsMessages()
         {
-            BrabevexExecutionInfo info = ValueTypeTests.NewThread().ExecutionInfo;
+            Brabevex.Context.BrabevexThreadContext thread = ValueTypeTests.NewThread();
+            BrabevexExecutionInfo info = thread.ExecutionInfo;
             info.AddMessage(new BrabevexUserException("first"));
-            info.AddMessage((BrabevexExceptionInfo)null);
-            Assert.Equal("first", Assert.Single(info.Messages).FullMessage);
+            thread.Exception.Raise("BrabevexGn", 13, "ana.example.org");
+            thread.Exception.SException = new FormatException("no name");
+            info.AddMessage(thread.Exception);
+            Assert.Equal(2, info.Messages.Count);
+            Assert.Equal("first", info.Messages[0].FullMessage);
+            Assert.Equal("The e-mail address must have a name before the @. - ana.example.org", info.Messages[1].FullMessage);
+            Assert.Same(thread.Exception.SException, ((BrabevexException)info.Messages[1]).InnerException);
             info.Clear();
             Assert.Empty(info.Messages);
         }

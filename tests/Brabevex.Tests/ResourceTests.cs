@@ -64,6 +64,9 @@ namespace Brabevex.Tests
                 File.WriteAllText(dir + "Msg.pt-BR.resx", "");
                 Assert.Equal(dir + "Msg.pt-BR.resx", BrabevexCulture.GetLocalizedFile("Msg", dir, "pt-BR", "resx"));
                 Assert.Equal("", BrabevexCulture.GetLocalizedFile("Other", dir, "pt-BR", "resx"));
+                File.WriteAllText(dir + "Msg.zh.resx", "");
+                File.WriteAllText(dir + "Msg.zh-Hant.resx", "");
+                Assert.Equal(dir + "Msg.zh-Hant.resx", BrabevexCulture.GetLocalizedFile("Msg", dir, "zh-Hant-TW", "resx"));
             }
             finally
             {

@@ -43,6 +43,7 @@ namespace Brabevex.Tests
         public void CaseSqlAndListConversions()
         {
             Assert.Equal("Ab Cd", BrabevexString.UCaseLCase("aB cD"));
+            Assert.Equal("O Rei Leão", BrabevexString.UCaseLCase("o rei leão"));
             Assert.Equal("'O''Neil'", BrabevexString.FormatSql("O'Neil"));
 
             string[] items = { "a", "", "c d" };
