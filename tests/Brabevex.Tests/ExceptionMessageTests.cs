@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using Brabevex.Context;
 using Brabevex.Dto;
 using Brabevex.Exception;
 using Brabevex.Message;
@@ -98,7 +99,7 @@ namespace Brabevex.Tests
         [Fact]
         public void ExecutionInfoCollectsMessages()
         {
-            Brabevex.Context.BrabevexThreadContext thread = ValueTypeTests.NewThread();
+            BrabevexThreadContext thread = ValueTypeTests.NewThread();
             BrabevexExecutionInfo info = thread.ExecutionInfo;
             info.AddMessage(new BrabevexUserException("first"));
             thread.Exception.Raise("BrabevexGn", 13, "ana.example.org");
