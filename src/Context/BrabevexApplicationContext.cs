@@ -66,7 +66,7 @@ namespace Brabevex.Context
             brabevexAppAsm = "";
             // The culture name is fixed from the thread's culture when the context is created.
             // Later changes to the thread's culture do not affect it.
-            brabevexAppCulture = new CultureInfo(CultureInfo.CurrentCulture.LCID).Name;
+            brabevexAppCulture = CultureInfo.CurrentCulture.Name;
             brabevexAppTitleCompl = "";
             brabevexAppClCVersion = "";
             brabevexAppCtrl = "";

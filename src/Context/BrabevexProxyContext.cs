@@ -99,7 +99,7 @@ namespace Brabevex.Context
             try
             {
                 WebRequest wReq = WebRequest.Create(url);
-                WebProxy proxy = new WebProxy();
+                IWebProxy proxy;
 
                 // A settings table made here is not seen by the caller, so callers must pass their
                 // own table to get results.
@@ -108,14 +108,15 @@ namespace Brabevex.Context
 
                 settings.Clear();
 
-                // The cast throws if the default proxy is not a WebProxy; the empty catch then
-                // leaves the settings cleared.
-                proxy = (WebProxy)wReq.Proxy;
+                // The default proxy is read through IWebProxy, since it need not be a WebProxy; a
+                // URL that the proxy bypasses has no proxy address.
+                proxy = wReq.Proxy;
+                Uri address = proxy.IsBypassed(wReq.RequestUri) ? null : proxy.GetProxy(wReq.RequestUri);
 
-                if (proxy.Address != null)
+                if (address != null)
                 {
-                    settings["Host"] = proxy.Address.Host;
-                    settings["Port"] = proxy.Address.Port;
+                    settings["Host"] = address.Host;
+                    settings["Port"] = address.Port;
 
                     NetworkCredential nc = new NetworkCredential();
 
@@ -181,6 +182,9 @@ namespace Brabevex.Context
             }
             catch (WebException ex)
             {
+                // An error status such as 407 carries its own response, which is closed too.
+                if (ex.Response != null)
+                    ex.Response.Close();
                 retValue = BrabevexProxyContext.GetHttpStatus(ex);
             }
             finally

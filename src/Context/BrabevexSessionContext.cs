@@ -49,9 +49,9 @@ namespace Brabevex.Context
 			brabevexUserId = "";
 			brabevexUserName = "";
 			brabevexUserPassword = "";
-			// Taking the culture again by LCID keeps only its name, so the session does not hold
-			// the current culture object itself.
-			brabevexUserCulture = new System.Globalization.CultureInfo(System.Globalization.CultureInfo.CurrentCulture.LCID).Name;
+			// Only the culture's name is kept, so the session does not hold the current culture
+			// object itself.
+			brabevexUserCulture = System.Globalization.CultureInfo.CurrentCulture.Name;
 			brabevexConfigNameSufix = "";
 			thisLogin = DateTime.MinValue;
 			firstLogin = DateTime.MinValue;	// First login of the user 
@@ -107,8 +107,7 @@ namespace Brabevex.Context
 				brabevexFilters = null;
 			}
 
-			// After an explicit Dispose the finalizer does not run; the finalizer calls the same
-			// Dispose, which touches other managed objects.
+			// After an explicit Dispose the finalizer does not run.
 			GC.SuppressFinalize(this);
 		}
 
@@ -117,6 +116,12 @@ namespace Brabevex.Context
 		/// </summary>
 		~BrabevexSessionContext()
 		{
+			// The application, proxy, filters and custom values may be shared with other sessions
+			// and may already be finalized, so the finalizer lets them go without disposing them.
+			brabevexApplication = null;
+			brabevexProxy = null;
+			brabevexFilters = null;
+			brabevexCustomValue = null;
 			Dispose();
 		}
 		

@@ -347,7 +347,7 @@ namespace Brabevex.Primitive
 			string tStr;	// Retorna string de acordo com a formatação "Upper/Lower case"
 
 			// Formata primeiro caracter do texto de saida com maiuscula e o resto tudo em minuscula..
-			tStr = Brabevex.Primitive.BrabevexString.Mid(vl, 0, 1).ToUpper() + Brabevex.Primitive.BrabevexString.Mid(vl, 1, 1000).ToLower();
+			tStr = Brabevex.Primitive.BrabevexString.Mid(vl, 0, 1).ToUpper() + Brabevex.Primitive.BrabevexString.Mid(vl, 1, Len(vl)).ToLower();
 
 			okFound = true;
 			startSearch = 0;
@@ -358,7 +358,7 @@ namespace Brabevex.Primitive
 				startSearch = Brabevex.Primitive.BrabevexString.InStr(startSearch+1, tStr, " ");
 				if (startSearch > 0)
 				{
-					tStr = Brabevex.Primitive.BrabevexString.Mid(tStr, 0, startSearch+1) + Brabevex.Primitive.BrabevexString.Mid(tStr, startSearch+1, 1).ToUpper() + Brabevex.Primitive.BrabevexString.Mid(tStr, startSearch+2, 1000);
+					tStr = Brabevex.Primitive.BrabevexString.Mid(tStr, 0, startSearch+1) + Brabevex.Primitive.BrabevexString.Mid(tStr, startSearch+1, 1).ToUpper() + Brabevex.Primitive.BrabevexString.Mid(tStr, startSearch+2, tStr.Length);
 				}
 				else
 				{
@@ -498,9 +498,8 @@ namespace Brabevex.Primitive
 					else
 					    ok = false;
 				}
-				// The text after the last separator becomes the final element. Mid caps it at 1000
-				// characters.
-				aux_str = BrabevexString.Mid(str, searchPos, 1000); 
+				// The text after the last separator becomes the final element, whatever its length.
+				aux_str = BrabevexString.Mid(str, searchPos, str.Length); 
 				hash[PosInStr] = aux_str;
 			}
 			string[] result = new string[hash.Count];

@@ -98,6 +98,9 @@ namespace Brabevex.Primitive
 						vHour = Convert.ToInt32(vHour).ToString("00:00:00");
 					else
 						vHour = Convert.ToInt32(vHour).ToString("00:00");
+					// An AM/PM designator after the time, as in "2:30:05 PM", is kept.
+					if (vArrDate.Length>2)
+						vHour = vHour+" "+vArrDate[2];
 				}
 				brabevexObj = Convert.ToDateTime(vDate+" "+vHour);
 				// Dates before 1754-01-01 are rejected with error 39, except the NULL_DATE marker.

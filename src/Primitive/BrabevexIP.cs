@@ -67,13 +67,10 @@ namespace Brabevex.Primitive
             string[] ipArray = new string[4];
             try
             {
-                // brabevexObj is assigned before validation, so an invalid address is still stored
-                // even when the method returns false.
-                brabevexObj = Convert.ToString(keyValue); 
                 // Splitting with a limit of 4 keeps any extra dots in the last part. "1.2.3.4.5"
                 // gives "4.5" as the fourth part, which the integer check then rejects. Fewer than
                 // four parts makes the indexing below throw.
-                ipArray = Convert.ToString(brabevexObj).Split(".".ToCharArray(), 4);
+                ipArray = Convert.ToString(keyValue).Split(".".ToCharArray(), 4);
                 // Each octet is checked as an integer first, so ValidateIPRange only converts text
                 // that has already passed the number check.
                 this.ValidateNumber(ipArray[0], BRABEVEX_NUMBER_TYPE.INTEGER);
@@ -100,6 +97,9 @@ namespace Brabevex.Primitive
                 }
                 return false;
             }
+            // The address is stored only after every part has passed, so a rejected value never
+            // replaces the current one.
+            brabevexObj = Convert.ToString(keyValue);
             return true; 
         }
         

@@ -122,8 +122,8 @@ namespace Brabevex.Primitive
             }
             else
             {
-                // Only digits and the currency decimal and group separators of the current culture
-                // are kept before conversion. A minus sign is dropped, so "-5" compares as 5.
+                // Only digits, the negative sign and the currency decimal and group separators of the
+                // current culture are kept before conversion, so "-5" compares as -5.
                 n1 = Convert.ToDecimal(this.GetComparingNumber(Convert.ToString(vl1)));
             }
             if (((vl2 == null) 
@@ -148,7 +148,7 @@ namespace Brabevex.Primitive
         }
         
         /// <summary>
-        /// Returns "" for null or for text with no digits or separators. Passing "" to
+        /// Returns "" for null or for text with no digits, signs or separators. Passing "" to
         /// Convert.ToDecimal throws.
         /// </summary>
         private string GetComparingNumber(string vl)
@@ -162,9 +162,10 @@ namespace Brabevex.Primitive
             tam = vl.Length;
             for (int x = 0; (x < tam); x++)
             {
-                if (((((Char.IsDigit(vl, x) 
+                if ((((((Char.IsDigit(vl, x) 
                             || (vl[x].ToString() == NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator)) 
                             || (vl[x].ToString() == NumberFormatInfo.CurrentInfo.CurrencyGroupSeparator)) 
+                            || (vl[x].ToString() == NumberFormatInfo.CurrentInfo.NegativeSign)) 
                             == true)))
                 {
                     res = (res + vl[x]);

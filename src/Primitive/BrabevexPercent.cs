@@ -54,8 +54,8 @@ namespace Brabevex.Primitive
                 return false;
             }
 
-            // Stored as float, so decimal input may lose precision, e.g. 0.1 is not exact.
-            brabevexObj = Convert.ToSingle(keyValue);
+            // Stored as decimal, so every digit that the "V,20,10" format allows is kept.
+            brabevexObj = Convert.ToDecimal(keyValue);
             return true;
         }
 
@@ -84,7 +84,7 @@ namespace Brabevex.Primitive
 
             // Format "P" multiplies by 100 itself, so 0.15 shows as "15.00 %" in the current
             // culture.
-            return Convert.ToSingle(brabevexObj).ToString("P");
+            return Convert.ToDecimal(brabevexObj).ToString("P");
         }
 
         #endregion
@@ -100,8 +100,7 @@ namespace Brabevex.Primitive
                     return "";
                 }
 
-                // Reverse of LoadByEKey: 0.15 gives "15"; the float to decimal conversion may add
-                // digits.
+                // Reverse of LoadByEKey: 0.15 gives "15".
                 return Convert.ToString(Convert.ToDecimal(brabevexObj) * 100);
             }
         }

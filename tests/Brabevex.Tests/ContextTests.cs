@@ -1,13 +1,68 @@
 using System;
 using System.Data;
+using System.Globalization;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using Brabevex.Collections;
 using Brabevex.Context;
+using Brabevex.Flow;
 using Xunit;
 
 namespace Brabevex.Tests
 {
+    /// <summary>A culture with no numeric id of its own, which reports the custom placeholder.</summary>
+    public sealed class UnnumberedCulture : CultureInfo
+    {
+        public UnnumberedCulture() : base("en-US")
+        {
+        }
+
+        public override int LCID
+        {
+            get { return 4096; }
+        }
+    }
+
     public class ContextTests
     {
+        [Fact]
+        public void ContextsTakeTheCultureNameEvenWithoutANumericId()
+        {
+            CultureInfo saved = CultureInfo.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new UnnumberedCulture();
+                BrabevexApplicationContext app = new BrabevexApplicationContext();
+                Assert.Equal("en-US", app.AppCulture);
+                Assert.Equal("en-US", new BrabevexSessionContext(app).UserCulture);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static void AbandonSessionSharing(BrabevexSessionFilter filters, BrabevexHashTable customValue)
+        {
+            BrabevexSessionContext session = new BrabevexSessionContext();
+            session.Filters = filters;
+            session.CustomValue = customValue;
+        }
+
+        [Fact]
+        public void FinalizedSessionLeavesSharedPartsAlone()
+        {
+            BrabevexSessionFilter filters = new BrabevexSessionFilter();
+            BrabevexHashTable customValue = new BrabevexHashTable(4);
+            customValue["Branch"] = 7;
+            AbandonSessionSharing(filters, customValue);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.NotNull(filters.BrabevexFilterTable);
+            Assert.Single(customValue);
+        }
+
         [Fact]
         public void ApplicationPathsFollowTheAppUrl()
         {

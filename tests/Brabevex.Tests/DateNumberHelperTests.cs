@@ -71,6 +71,12 @@ namespace Brabevex.Tests
             ip.Load("192.0.2.10");
             Assert.False(ip.Exists("192.0.2"));
             Assert.Equal(43, ip.Thread.Exception.Number);
+            Assert.False(ip.Exists("192.0.2.256"));
+            Assert.Equal("192.0.2.10", ip.Vl);
+
+            BrabevexNumber number = new BrabevexNumber("V,6,2", ip.Thread);
+            Assert.Equal(-1, number.Compare("-5", "3"));
+            Assert.Equal(1, number.Compare("3", "-5"));
 
             Assert.Equal(Color.Red.ToArgb(), BrabevexColor.From("Red").ToArgb());
             Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), BrabevexColor.From("255,0,0").ToArgb());

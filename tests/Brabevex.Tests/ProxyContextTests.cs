@@ -64,6 +64,28 @@ namespace Brabevex.Tests
         }
     }
 
+    /// <summary>A default proxy that is not a WebProxy, as the system's own is on .NET Framework.</summary>
+    public sealed class WrappedProxy : IWebProxy
+    {
+        private readonly WebProxy brabevexInner = new WebProxy("http://proxy.brabevex.test:8080/");
+
+        public ICredentials Credentials
+        {
+            get { return brabevexInner.Credentials; }
+            set { brabevexInner.Credentials = value; }
+        }
+
+        public Uri GetProxy(Uri destination)
+        {
+            return brabevexInner.GetProxy(destination);
+        }
+
+        public bool IsBypassed(Uri host)
+        {
+            return brabevexInner.IsBypassed(host);
+        }
+    }
+
     [Collection("Network")]
     public class ProxyContextTests
     {
@@ -130,6 +152,11 @@ namespace Brabevex.Tests
                 BrabevexProxyContext.FillProxySettings("http://site.brabevex.test/", settings);
                 Assert.Equal("proxy.brabevex.test", settings["host"]);
                 Assert.Equal(3128, settings["Port"]);
+
+                WebRequest.DefaultWebProxy = new WrappedProxy();
+                BrabevexProxyContext.FillProxySettings("http://site.brabevex.test/", settings);
+                Assert.Equal("proxy.brabevex.test", settings["Host"]);
+                Assert.Equal(8080, settings["Port"]);
 
                 WebRequest.DefaultWebProxy = new WebProxy();
                 BrabevexProxyContext.FillProxySettings("http://site.brabevex.test/", settings);

@@ -44,6 +44,7 @@ namespace Brabevex.Tests
         {
             Assert.Equal("Ab Cd", BrabevexString.UCaseLCase("aB cD"));
             Assert.Equal("O Rei Leão", BrabevexString.UCaseLCase("o rei leão"));
+            Assert.Equal("Ab C" + new string('c', 1500), BrabevexString.UCaseLCase("ab C" + new string('C', 1500)));
             Assert.Equal("'O''Neil'", BrabevexString.FormatSql("O'Neil"));
 
             string[] items = { "a", "", "c d" };
@@ -51,6 +52,8 @@ namespace Brabevex.Tests
             Assert.Equal("a" + BrabevexString.LIST_SEP + BrabevexString.LIST_SEP + "c d", joined);
             Assert.Equal(items, BrabevexString.ConvertStringToArray(joined));
             Assert.Empty(BrabevexString.ConvertStringToArray(""));
+            string[] longLast = { "a", new string('x', 1500) };
+            Assert.Equal(longLast, BrabevexString.ConvertStringToArray(BrabevexString.ConvertArrayToString(longLast)));
         }
 
         [Fact]

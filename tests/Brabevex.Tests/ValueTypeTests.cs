@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using Brabevex.Context;
 using Brabevex.Primitive;
 using Xunit;
@@ -67,6 +69,10 @@ namespace Brabevex.Tests
             naturalZero.Load(0);
             Assert.Equal(2, Refused(naturalZero, -1));
             Assert.Equal(5, Refused(new BrabevexNatural("V,5", NewThread()), 0));
+
+            BrabevexPercent percent = new BrabevexPercent(NewThread());
+            percent.Load("1234.56789012");
+            Assert.Equal(1234.56789012m, percent.Vl);
         }
 
         [Fact]
@@ -92,6 +98,21 @@ namespace Brabevex.Tests
             Assert.Equal(new DateTime(2024, 3, 5).ToString("d"), date.PsFormat());
             Assert.Equal(12, Refused(date, "2024-13-45"));
             Assert.Equal(39, Refused(date, "1700-01-01"));
+
+            CultureInfo saved = CultureInfo.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                BrabevexDateTime dateTime = new BrabevexDateTime(NewThread());
+                dateTime.Load(new DateTime(2024, 3, 5, 14, 30, 5));
+                Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 5), dateTime.Vl);
+                dateTime.Load("3/5/2024 12:15 AM");
+                Assert.Equal(new DateTime(2024, 3, 5, 0, 15, 0), dateTime.Vl);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
 
             BrabevexTime time = new BrabevexTime(NewThread());
             time.Load("9:30");
