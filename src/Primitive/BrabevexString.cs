@@ -347,7 +347,7 @@ namespace Brabevex.Primitive
 			string tStr;	// Retorna string de acordo com a formatação "Upper/Lower case"
 
 			// Formata primeiro caracter do texto de saida com maiuscula e o resto tudo em minuscula..
-			tStr = Brabevex.Primitive.BrabevexString.Mid(vl, 0, 1).ToUpper() + Brabevex.Primitive.BrabevexString.Mid(vl, 1, Len(vl)).ToLower();
+			tStr = Mid(vl, 0, 1).ToUpper() + Mid(vl, 1, Len(vl)).ToLower();
 
 			okFound = true;
 			startSearch = 0;
@@ -355,10 +355,10 @@ namespace Brabevex.Primitive
 			{
 				// The search starts at startSearch+1, past the first letter. The letter after each
 				// space is uppercased. For example, "o rei" gives "O Rei".
-				startSearch = Brabevex.Primitive.BrabevexString.InStr(startSearch+1, tStr, " ");
+				startSearch = InStr(startSearch+1, tStr, " ");
 				if (startSearch > 0)
 				{
-					tStr = Brabevex.Primitive.BrabevexString.Mid(tStr, 0, startSearch+1) + Brabevex.Primitive.BrabevexString.Mid(tStr, startSearch+1, 1).ToUpper() + Brabevex.Primitive.BrabevexString.Mid(tStr, startSearch+2, tStr.Length);
+					tStr = Mid(tStr, 0, startSearch+1) + Mid(tStr, startSearch+1, 1).ToUpper() + Mid(tStr, startSearch+2, tStr.Length);
 				}
 				else
 				{
@@ -376,7 +376,7 @@ namespace Brabevex.Primitive
 		/// <returns>String completa</returns>
 		public static string FillStr(string expression, int totalWidth)
 		{
-			return FillStr(expression, totalWidth, Convert.ToChar(" "), false);
+			return FillStr(expression, totalWidth, ' ', false);
 		}
 
 		/// <summary>
