@@ -118,7 +118,7 @@ namespace Brabevex.Context
                     settings["Host"] = address.Host;
                     settings["Port"] = address.Port;
 
-                    NetworkCredential nc = new NetworkCredential();
+                    NetworkCredential nc;
 
                     if (proxy != null)
                     {

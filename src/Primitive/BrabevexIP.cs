@@ -62,9 +62,7 @@ namespace Brabevex.Primitive
         /// <remarks>This method also verifies if the value to assign contains information such as the maximum size allowed and type.</remarks>
         public override bool Exists(object keyValue)
         {
-            // The array allocated here is replaced by the result of Split, so its size does not
-            // limit the number of parts.
-            string[] ipArray = new string[4];
+            string[] ipArray;
             try
             {
                 // Splitting with a limit of 4 keeps any extra dots in the last part. "1.2.3.4.5"

@@ -25,8 +25,7 @@ namespace Brabevex.Primitive
             // The 1024 capacity is only an initial size; the stream grows to fit the whole byte
             // array.
             System.IO.MemoryStream ms = new System.IO.MemoryStream(1024);
-            Int64 size = imgIn.Length;
-            ms.Write(imgIn, 0, (int)size);
+            ms.Write(imgIn, 0, imgIn.Length);
             // Rewind before reading, otherwise Image.FromStream would start at the end of the
             // written data.
             ms.Seek(0, System.IO.SeekOrigin.Begin);

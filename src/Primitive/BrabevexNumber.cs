@@ -111,8 +111,8 @@ namespace Brabevex.Primitive
         /// <returns>-1 if the first number is lower than the second, otherwise 1.</returns>
         public override int Compare(object vl1, object vl2)
         {
-            decimal n1 = new decimal(0);
-            decimal n2 = new decimal(0);
+            decimal n1;
+            decimal n2;
             // Null or empty values compare as -1, so they sort before any value that reduces to
             // zero or more.
             if (((vl1 == null) 

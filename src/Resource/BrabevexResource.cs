@@ -140,7 +140,6 @@ namespace Brabevex.Resource
 
                 if ((resSet != null) && resSet.Tables.Contains(resId))
                 {
-                    rows = null;
                     rows = resSet.Tables[resId].Select("name = '" + (key ?? "").Replace("'", "''") + "'");
                     if (rows.Length > 0)
                     {
@@ -232,9 +231,6 @@ namespace Brabevex.Resource
 
                         if (brabevexSvProvider == null)
                         {
-                            assemblyName = "";
-                            servType = null;
-
                             myArgs = new object[] { culture, brabevexSession.Application.FullResPath };
 
                             assemblyName = "Brabevex.Server.Resource.BrabevexResource";
