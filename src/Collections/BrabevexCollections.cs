@@ -28,14 +28,14 @@ namespace Brabevex.Collections
     /// </summary>
     class BrabevexCultureComparer : System.Collections.IEqualityComparer
     {
-        public System.Collections.CaseInsensitiveComparer BrabevexComparer;
+        public System.Collections.CaseInsensitiveComparer brabevexComparer;
 
         /// <summary>
         /// Constructor. Uses the invariant culture
         /// </summary>
         public BrabevexCultureComparer()
         {
-            BrabevexComparer = System.Collections.CaseInsensitiveComparer.DefaultInvariant;
+            brabevexComparer = System.Collections.CaseInsensitiveComparer.DefaultInvariant;
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace Brabevex.Collections
         /// </summary>
         public BrabevexCultureComparer(System.Globalization.CultureInfo Culture)
         {
-            BrabevexComparer = new System.Collections.CaseInsensitiveComparer(Culture);
+            brabevexComparer = new System.Collections.CaseInsensitiveComparer(Culture);
         }
 
 		/// <summary>
@@ -56,7 +56,7 @@ namespace Brabevex.Collections
 			// counts as not equal instead of throwing.
 			try
 			{
-				if (BrabevexComparer.Compare(x, y) == 0)
+				if (brabevexComparer.Compare(x, y) == 0)
                     return true;
                 else
                     return false;
